@@ -1,6 +1,6 @@
 using UnityEngine;
 using Game.Type;
-using UG;
+using static UG;
 
 internal class CFighterInfo
 {

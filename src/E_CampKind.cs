@@ -1,0 +1,11 @@
+namespace Game.Type
+{
+    /// <summary>
+    /// 陣營
+    /// </summary>
+    public enum E_CampKind
+    {
+        Atk,
+        Def,
+    }
+}
