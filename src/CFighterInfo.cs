@@ -42,6 +42,7 @@ internal class CFighterInfo
     private UISprite m_SealPOWSkillPic;
     //人物資訊
     private GameObject m_DownLoadMidCard;   //中角色頭像卡片
+    private string m_MidCardKey;            //取得卡片時的 key
     private Game.Type.E_CampKind m_ECampKind;
 
     private bool m_bShowFlash = false;
@@ -193,9 +194,9 @@ internal class CFighterInfo
     {
         if (m_DownLoadMidCard != null)
         {
-            // The key is built from the current fighter's position and must match the one used in
-            // ChangeHeadImg. Call this while Fighter is still set, because Clear sets it to null.
-            UG.GameMgr.MidCardManager.DelUseMidCard(C_FighterInfo + Fighter.FightPosition);
+            // The key is the one the card was fetched with in ChangeHeadImg, so this works after
+            // another fighter was assigned or after Clear.
+            UG.GameMgr.MidCardManager.DelUseMidCard(m_MidCardKey);
             UG.DeleteThisObject(m_DownLoadMidCard, false);
         }
         m_DownLoadMidCard = null;
@@ -446,7 +447,8 @@ internal class CFighterInfo
             // only updates the card info.
             if (m_DownLoadMidCard == null)
             {
-                m_DownLoadMidCard = UG.GameMgr.MidCardManager.GetMidCard(C_FighterInfo + Fighter.FightPosition);
+                m_MidCardKey = C_FighterInfo + Fighter.FightPosition;
+                m_DownLoadMidCard = UG.GameMgr.MidCardManager.GetMidCard(m_MidCardKey);
             }
 
             // The card is parented next to the head image so it takes the image's place in the

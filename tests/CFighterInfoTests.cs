@@ -173,6 +173,11 @@ public class CFighterInfoTests : IDisposable
         CFighterInfo info = Bind(3);
         info.Fighter = NewFighter(false);
         GameObject card = g_Func.FindObjChild(m_Panel, "MidCard_FighterInfo3");
+        // The card is reused for a fighter at another position, and Clear drops the fighter.
+        COneFightUnit other = NewFighter(false);
+        other.FightPosition = 4;
+        info.Fighter = other;
+        info.Clear();
         info.ReleaseMidCard();
         Assert.Null(GameObject.Find(card.name));
         GameObject next = GameMgr.MidCardManager.GetMidCard("FighterInfo3");
