@@ -1,4 +1,4 @@
-// The start: plays the engine's part for CFighterInfo (the scene's panels, with blank art, and
+// Entry point: plays the engine's part for CFighterInfo (the scene's panels, with blank art, and
 // the frames) and makes the battle screen's calls, printing the panels after each step.
 using System;
 using UnityEngine;
